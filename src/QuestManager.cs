@@ -169,10 +169,6 @@ public class QuestManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// unlockedSecrets is never filled in this class, so the count matches only when the secret
-    /// quest has no tasks.
-    /// </summary>
     public void EvaluateMaxSecretsUnlocked()
     {
         var total = handler.GetQuest("Secret Quest").Tasks.Count;
@@ -202,6 +198,7 @@ public class QuestManager : MonoBehaviour
 
         task.IncreaseProgress(1);
         task.Complete();
+        unlockedSecrets.Add(secretId);
 
         onSecretUnlocked.Raise(task);
 

@@ -1,0 +1,1 @@
+public class GameNotificationMessageEvent : BaseGameEvent<NotificationMessage> { }

@@ -1,0 +1,1 @@
+public class GameQuestsEvent : BaseGameEvent<Quests> { }

@@ -1,0 +1,3 @@
+using QuantumTek.QuantumQuest;
+
+public class GameSecretEvent : BaseGameEvent<QQ_Task> { }

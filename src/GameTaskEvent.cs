@@ -1,0 +1,3 @@
+using QuantumTek.QuantumQuest;
+
+public class GameTaskEvent : BaseGameEvent<QQ_Task> { }

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class NotificationMessage
+{
+    public string subtitle;
+    public string title;
+    public string message;
+}

@@ -1,0 +1,6 @@
+public enum PickupTypes
+{
+    Green,
+    Red,
+    Star
+}

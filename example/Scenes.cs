@@ -22,6 +22,7 @@ public class Scenes
     public SecretManager secrets;
     public LevelManager level;
     public MainLightRandomizer mainLight;
+    public SecretPillarsLogic secretPillarLogic;
     public PillarController[] secretPillars;
     public MultiLevelPillarController[] orderPillars;
     public SecretOrderPillarLogic orderPillarLogic;
@@ -119,7 +120,7 @@ public class Scenes
         mainLight = Add<MainLightRandomizer>("MainLight");
         Add<Light>("FrontLlight", mainLight.transform);
 
-        var secretPillarLogic = Add<SecretPillarsLogic>("SecretPillars");
+        secretPillarLogic = Add<SecretPillarsLogic>("SecretPillars");
         secretPillarLogic.questManager = quests;
         var onPillarLit = Event<GameEvent>();
         onPillarLit.listeners += secretPillarLogic.LightPillars;

@@ -18,7 +18,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool destroyed;
 
-        public GameObject(string name = "New Game Object")
+        public GameObject(string name)
         {
             this.name = name;
             transform = AddComponent<Transform>();

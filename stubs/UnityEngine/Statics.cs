@@ -7,14 +7,7 @@ namespace UnityEngine
     {
         public float x, y, z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
-
-        public static Vector3 zero => new Vector3(0f, 0f, 0f);
+        public static Vector3 zero => new Vector3();
     }
 
     public static class Debug

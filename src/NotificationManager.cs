@@ -19,9 +19,9 @@ public class NotificationManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Raises the front message only when the count has changed, so it is not re-raised every
-        // frame.
-        if (messages.Count > 0 && prevCount != messages.Count)
+        // Raises the front message only while none is shown (prevCount 0), so it is not re-raised
+        // every frame or when another message is queued.
+        if (messages.Count > 0 && prevCount == 0)
         {
             prevCount = messages.Count;
 			onNotifyMessage.Raise(messages[0]);
@@ -38,11 +38,8 @@ public class NotificationManager : MonoBehaviour
             messages.RemoveAt(0);
         }
 
-		if (messages.Count < 1)
-		{
-			// Resetting to 0 lets a single new message change the count and be raised.
-			prevCount = 0;
-		}
+		// Resetting to 0 lets the next front message be raised.
+		prevCount = 0;
 	}
 
     public void Notify(NotificationMessage message)

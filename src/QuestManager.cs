@@ -145,8 +145,9 @@ public class QuestManager : MonoBehaviour
                 }
                 else if (task.ID == 3) // Check if HasSecret true
                 {
-                    // Task 3 succeeds only when it reached its max without failing.
-                    if (task.Failed == false && task.Progress == task.MaxProgress)
+                    // Task 3 succeeds only when it reached its max without failing, unless all secrets
+                    // already completed it.
+                    if (task.Failed == false && !task.Completed && task.Progress == task.MaxProgress)
                     {
                         task.Complete();
                         onTaskComplete.Raise(task);
@@ -174,8 +175,9 @@ public class QuestManager : MonoBehaviour
         var total = handler.GetQuest("Secret Quest").Tasks.Count;
         var task = handler.GetQuest("Side Quest").GetTask(3);
 
-        if (total == unlockedSecrets.Count)
+        if (total == unlockedSecrets.Count && !task.Completed)
         {
+            task.Complete();
             onQuestUpdate.Raise();
             onTaskComplete.Raise(task);
         }

@@ -53,7 +53,7 @@ public class SecretOrderPillarLogic : MonoBehaviour
     /// </summary>
     public void Shuffle<T>(IList<T> list)
     {
-        RNGCryptoServiceProvider provider = new RNGCryptoServiceProvider();
+        using RNGCryptoServiceProvider provider = new RNGCryptoServiceProvider();
 
         int n = list.Count;
         while (n > 1)

@@ -225,6 +225,8 @@ public class GameTests
         quests.UnlockSecretQuest(3);
         Assert.DoesNotContain(seeker, completed);
         quests.UnlockSecretQuest(4);
+        Assert.True(seeker.Completed);
+        quests.EvaluateOnFinishLevel();
         Assert.Single(completed, seeker);
 
         scenes.gameData.titleSecretUnlockedScore = 0;

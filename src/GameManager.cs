@@ -16,9 +16,9 @@ public class GameManager : MonoBehaviour
         if (!Debug.isDebugBuild)
         {
             if (SceneManager.GetActiveScene().buildIndex == 2) {
-                foreach (var _gameObj in debuggerObjects.transform)
+                foreach (Transform child in debuggerObjects.transform)
                 {
-                    ((Transform) _gameObj).gameObject.SetActive(Debug.isDebugBuild);
+                    child.gameObject.SetActive(Debug.isDebugBuild);
                 }
             }
         }

@@ -40,7 +40,7 @@ public class SecretPillarsLogic : MonoBehaviour
         {
             // The int overload of Random.Range excludes the max, so selected is always a valid
             // index in 0..Length-1.
-            selected = Mathf.RoundToInt(UnityEngine.Random.Range(0, pillars.Length));
+            selected = UnityEngine.Random.Range(0, pillars.Length);
             if (!selectedPillarIndeces.Contains(selected))
                 selectedPillarIndeces.Add(selected);
             else
